@@ -30,9 +30,16 @@ namespace Example
             MessageManager manager = new MessageManager(args[0], maxLogFileSize);
             manager.NewMessageReceived += PrintMessage;
 
-            manager.SendMessage(200, MessagePriority.Normal, 5, 2, new CultureInfo("en-US"), new string[] { "C:", "42" });
-            manager.SendMessage(200, MessagePriority.Warning, 5, 2, new CultureInfo("de-DE"), new string[] { "D:", "7" });
+            manager.SendMessage(200, MessagePriority.Warning, 5, 2, new CultureInfo("en-US"), new string[] { "C:", "42" });
+            manager.SendMessage(200, MessagePriority.Normal, 5, 2, new CultureInfo("de-DE"), new string[] { "D:", "7" });
             manager.SendMessageWithoutLocalisation((MessageIDList)300, MessagePriority.Error, "Example", new object[] { "disk", 93 });
+
+            manager.SortAllMessages(SortingAttribute.Priority);
+            Console.WriteLine("Sorted by priority:");
+            foreach (IMessage message in manager.AllMessages)
+            {
+                PrintMessage(message);
+            }
 
             Console.WriteLine("MessageCount: " + manager.MessageCount);
             foreach (MessagePriority priority in Enum.GetValues(typeof(MessagePriority)))

@@ -139,8 +139,22 @@ namespace torneTec.FlexRayMM.MessageManager
         /// <param name="Attribute">Attribute for sorting mechanism.</param>
         public void SortAllMessages(SortingAttribute Attribute)
         {
-            // Always throws; callers must not rely on sorting.
-            throw new System.Exception("The method or operation is not implemented.");
+            // Sorts the internal list itself, so a collection obtained earlier from AllMessages
+            // shows the new order too.
+            ((List<IMessage>)m_Messages).Sort((x, y) =>
+            {
+                switch (Attribute)
+                {
+                    case SortingAttribute.SendingTime:
+                        return x.SendingTime.CompareTo(y.SendingTime);
+                    case SortingAttribute.Priority:
+                        return x.Priority.CompareTo(y.Priority);
+                    case SortingAttribute.MessageID:
+                        return x.MessageID.CompareTo(y.MessageID);
+                    default:
+                        return String.CompareOrdinal(x.MessageText, y.MessageText);
+                }
+            });
         }
 
         #endregion

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Threading;
 using torneTec.FlexRayMM.MessageManager;
 using torneTec.FlexRayMM.MessageManager.Interfaces;
 using Xunit;
@@ -142,6 +143,32 @@ namespace torneTec.FlexRayMM.MessageManager.Tests
 
             Assert.Empty(all);
             Assert.Equal(0, manager.GetMessagePriorityCount(MessagePriority.Warning));
+        }
+
+        /// <summary>
+        /// Messages sent in mixed order are sorted in place by each attribute.
+        /// </summary>
+        [Fact]
+        public void SortAllMessages_OrdersByEachAttribute()
+        {
+            MessageManager manager = new MessageManager();
+            ICollection<IMessage> all = manager.AllMessages;
+            int[] ids = new int[] { 10, 9, 2 };
+            MessagePriority[] priorities = new MessagePriority[] { MessagePriority.Warning, MessagePriority.Error, MessagePriority.Normal };
+            for (int i = 0; i < 3; i++)
+            {
+                Thread.Sleep(2);
+                manager.SendMessageWithoutLocalisation((MessageIDList)ids[i], priorities[i], "Tester", null);
+            }
+
+            manager.SortAllMessages(SortingAttribute.MessageID);
+            Assert.Equal(new string[] { "2", "9", "10" }, Texts(all));
+            manager.SortAllMessages(SortingAttribute.SendingTime);
+            Assert.Equal(new string[] { "10", "9", "2" }, Texts(all));
+            manager.SortAllMessages(SortingAttribute.Priority);
+            Assert.Equal(new string[] { "2", "10", "9" }, Texts(all));
+            manager.SortAllMessages(SortingAttribute.MessageText);
+            Assert.Equal(new string[] { "10", "2", "9" }, Texts(all));
         }
 
         /// <summary>
