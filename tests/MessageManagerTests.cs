@@ -59,7 +59,7 @@ namespace torneTec.FlexRayMM.MessageManager.Tests
 
             manager.SendMessage(MessageIDList.MessageManager_DeactivateLogging_ExceptionOccur, MessagePriority.Warning, "Tester", new object[] { "disk full" });
 
-            IMessage message = Single(manager);
+            IMessage message = Assert.Single(manager.AllMessages);
             Assert.Equal("The message logging was deactivated: disk full", message.MessageText);
             Assert.Equal("Warning", message.PriorityText);
             Assert.Equal("de-DE", message.Culture.Name);
@@ -76,7 +76,7 @@ namespace torneTec.FlexRayMM.MessageManager.Tests
 
             manager.SendMessage(MessageIDList.MessageManager_DeactivateLogging_ExceptionOccur, (MessagePriority)42, "Tester", null);
 
-            IMessage message = Single(manager);
+            IMessage message = Assert.Single(manager.AllMessages);
             Assert.Equal(MessageIDList.MessageManagerInternalError, message.MessageID);
             Assert.Equal(MessagePriority.Error, message.Priority);
             Assert.Contains("System.String", message.MessageText);
@@ -115,7 +115,7 @@ namespace torneTec.FlexRayMM.MessageManager.Tests
 
             manager.SendMessageWithoutLocalisation((MessageIDList)100, MessagePriority.Debug, "Tester", new object[] { "a", 5 });
 
-            Assert.Equal("100, a, 5", Single(manager).MessageText);
+            Assert.Equal("100, a, 5", Assert.Single(manager.AllMessages).MessageText);
         }
 
         /// <summary>
@@ -225,16 +225,6 @@ namespace torneTec.FlexRayMM.MessageManager.Tests
         #endregion
 
         #region Helpers
-
-        /// <summary>
-        /// Gets the only message of a manager.
-        /// </summary>
-        /// <param name="manager">The manager.</param>
-        /// <returns>The message.</returns>
-        private static IMessage Single(MessageManager manager)
-        {
-            return Assert.Single(manager.AllMessages);
-        }
 
         /// <summary>
         /// Gets the texts of messages in their order.
