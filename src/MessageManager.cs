@@ -253,7 +253,7 @@ namespace torneTec.FlexRayMM.MessageManager
                 string messageText = m_Service.FormatMessageText(id, mainMod, subMod, cultureInfo, parameters);
                 string sourceModulName;
                 // The source module name is an empty string when no resource matches; the error
-                // message built from it then shows the type name String.
+                // message built from it then shows that empty name.
                 sourceModulName = sourceModulName = m_Service.GetSourceModule(mainMod, subMod, cultureInfo);
 
                 try
@@ -364,8 +364,9 @@ namespace torneTec.FlexRayMM.MessageManager
                 throw new System.ArgumentNullException("Exc");
 
             StringBuilder messageText = new StringBuilder();
-            // SourceModul must not be null here, as its type name is read for the error text.
-            messageText.AppendFormat("Incorrect message from modul {0}. Exception: {1}", SourceModul.GetType().FullName, Exc.Message);
+            // A source given as a string is its module name and is shown as is; any other source
+            // is shown by its type name, and a null source by an empty name.
+            messageText.AppendFormat("Incorrect message from modul {0}. Exception: {1}", SourceModul as string ?? SourceModul?.GetType().FullName, Exc.Message);
             // The error message is built with the text constructor so it needs no resource lookup
             // and uses a valid priority, which keeps it from failing again.
             IMessage Message = new Message(MessageIDList.MessageManagerInternalError, messageText.ToString(), MessagePriority.Error, "Internal Error", this, OptParameters);
@@ -481,7 +482,7 @@ namespace torneTec.FlexRayMM.MessageManager
                 string path = Path.GetDirectoryName(logFilePath);
 
                 string destFileName = Path.Combine(path, fileName + "_old");
-                destFileName = Path.ChangeExtension(destFileName, extension);
+                destFileName = destFileName + extension;
 
                 fileInfo.CopyTo(destFileName, true);
                 fileInfo.Delete();

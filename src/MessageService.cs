@@ -90,8 +90,8 @@ namespace torneTec.FlexRayMM.MessageManager
 
                             // The pattern guarantees a leading '%' and a digit 1 to 9, so the
                             // parse succeeds and the index is at least 1; "%2" takes
-                            // parameters[1]. Numbers beyond int range would throw
-                            // OverflowException, which the general catch swallows.
+                            // parameters[1]. Numbers beyond int range throw
+                            // OverflowException, which the general catch reports.
                             int index = int.Parse(match.Value.Remove(0, 1));
                             if (index > 0)
                             {
@@ -113,6 +113,7 @@ namespace torneTec.FlexRayMM.MessageManager
                 }
                 catch (Exception)
                 {
+                    formatedText = Resources.ErrorGettingFormattedText;
                 }
             }
 

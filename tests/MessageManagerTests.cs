@@ -67,7 +67,7 @@ namespace torneTec.FlexRayMM.MessageManager.Tests
         }
 
         /// <summary>
-        /// An undefined priority yields the internal error message instead.
+        /// An undefined priority yields the internal error message instead, also for a null source.
         /// </summary>
         [Fact]
         public void SendMessage_UndefinedPriority_GivesInternalError()
@@ -75,11 +75,13 @@ namespace torneTec.FlexRayMM.MessageManager.Tests
             MessageManager manager = new MessageManager();
 
             manager.SendMessage(MessageIDList.MessageManager_DeactivateLogging_ExceptionOccur, (MessagePriority)42, "Tester", null);
+            manager.SendMessage(MessageIDList.MessageManager_DeactivateLogging_ExceptionOccur, (MessagePriority)42, null, null);
 
-            IMessage message = Assert.Single(manager.AllMessages);
-            Assert.Equal(MessageIDList.MessageManagerInternalError, message.MessageID);
-            Assert.Equal(MessagePriority.Error, message.Priority);
-            Assert.Contains("System.String", message.MessageText);
+            List<IMessage> messages = new List<IMessage>(manager.AllMessages);
+            Assert.Equal(MessageIDList.MessageManagerInternalError, messages[0].MessageID);
+            Assert.Equal(MessagePriority.Error, messages[0].Priority);
+            Assert.Contains("Tester", messages[0].MessageText);
+            Assert.Equal(MessageIDList.MessageManagerInternalError, messages[1].MessageID);
         }
 
         /// <summary>
@@ -180,7 +182,7 @@ namespace torneTec.FlexRayMM.MessageManager.Tests
             string measurePath = Path.Combine(m_Folder, "measure.txt");
             new MessageManager(measurePath, 100000).SendMessageWithoutLocalisation((MessageIDList)7, MessagePriority.Normal, "Tester", null);
             long entryLength = new FileInfo(measurePath).Length;
-            string logPath = Path.Combine(m_Folder, "log.txt");
+            string logPath = Path.Combine(m_Folder, "app.log.txt");
             MessageManager manager = new MessageManager(logPath, entryLength * 5 / 2);
 
             for (int i = 0; i < 3; i++)
@@ -188,7 +190,7 @@ namespace torneTec.FlexRayMM.MessageManager.Tests
                 manager.SendMessageWithoutLocalisation((MessageIDList)7, MessagePriority.Normal, "Tester", null);
             }
 
-            Assert.Equal(2 * entryLength, new FileInfo(Path.Combine(m_Folder, "log_old.txt")).Length);
+            Assert.Equal(2 * entryLength, new FileInfo(Path.Combine(m_Folder, "app.log_old.txt")).Length);
             Assert.Equal(entryLength, new FileInfo(logPath).Length);
             Assert.Contains("Tester", File.ReadAllText(logPath));
             Assert.Equal(3, manager.MessageCount);
