@@ -218,7 +218,7 @@ namespace torneTec.FlexRayMM.MessageManager
                 {
                     oldValue = currentValue;
                     NewMessageReceived newValue = (NewMessageReceived)Delegate.Combine(oldValue, value);
-                    currentValue = System.Threading.Interlocked.CompareExchange<NewMessageReceived>(ref m_NewMessageReceivedEvent, newValue, oldValue);
+                    currentValue = Interlocked.CompareExchange(ref m_NewMessageReceivedEvent, newValue, oldValue);
                 } while ((object)currentValue != (object)oldValue);
             }
             remove
@@ -229,7 +229,7 @@ namespace torneTec.FlexRayMM.MessageManager
                 {
                     oldValue = currentValue;
                     NewMessageReceived newValue = (NewMessageReceived)Delegate.Remove(oldValue, value);
-                    currentValue = System.Threading.Interlocked.CompareExchange<NewMessageReceived>(ref m_NewMessageReceivedEvent, newValue, oldValue);
+                    currentValue = Interlocked.CompareExchange(ref m_NewMessageReceivedEvent, newValue, oldValue);
                 } while ((object)currentValue != (object)oldValue);
             }
         }
@@ -251,10 +251,9 @@ namespace torneTec.FlexRayMM.MessageManager
             if (m_Service != null)
             {
                 string messageText = m_Service.FormatMessageText(id, mainMod, subMod, cultureInfo, parameters);
-                string sourceModulName;
                 // The source module name is an empty string when no resource matches; the error
                 // message built from it then shows that empty name.
-                sourceModulName = sourceModulName = m_Service.GetSourceModule(mainMod, subMod, cultureInfo);
+                string sourceModulName = m_Service.GetSourceModule(mainMod, subMod, cultureInfo);
 
                 try
                 {
