@@ -72,38 +72,31 @@ namespace torneTec.FlexRayMM.MessageManager
         {
             string formatedText = null;
 
-            MatchEvaluator me = null;
-
-            formatedText = null;
-
             if (m_TextResourceContainer != null)
             {
                 try
                 {
                     string text = m_TextResourceContainer.GetMessageText(mainMod, subMod, messageId, language);
 
-                    if (me == null)
+                    MatchEvaluator me = match =>
                     {
-                        me = match =>
+                        string str = null;
+
+                        // The pattern guarantees a leading '%' and a digit 1 to 9, so the
+                        // parse succeeds and the index is at least 1; "%2" takes
+                        // parameters[1]. Numbers beyond int range throw
+                        // OverflowException, which the general catch reports.
+                        int index = int.Parse(match.Value.Remove(0, 1));
+                        if (index > 0)
                         {
-                            string str = null;
+                            if (parameters != null && parameters.Length >= index)
+                                str = parameters[index - 1];
+                            else
+                                throw new ArgumentException();
+                        }
 
-                            // The pattern guarantees a leading '%' and a digit 1 to 9, so the
-                            // parse succeeds and the index is at least 1; "%2" takes
-                            // parameters[1]. Numbers beyond int range throw
-                            // OverflowException, which the general catch reports.
-                            int index = int.Parse(match.Value.Remove(0, 1));
-                            if (index > 0)
-                            {
-                                if (parameters != null && parameters.Length >= index)
-                                    str = parameters[index - 1];
-                                else
-                                    throw new ArgumentException();
-                            }
-
-                            return str;
-                        };
-                    }
+                        return str;
+                    };
 
                     formatedText = ParamPattern.Replace(text, me);
                 }
@@ -161,7 +154,7 @@ namespace torneTec.FlexRayMM.MessageManager
         {
             // The formatted text is only computed; this method neither stores nor forwards a
             // message.
-            string messageText = FormatMessageText(id, mainMod, subMod, cultureInfo, parameters);
+            FormatMessageText(id, mainMod, subMod, cultureInfo, parameters);
         }
 
         #endregion
