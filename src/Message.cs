@@ -3,7 +3,6 @@ using System.Text;
 using torneTec.FlexRayMM.MessageManager.Interfaces;
 using System.Resources;
 using torneTec.FlexRayMM.MessageManager.Internal;
-using System.Reflection;
 using System.Globalization;
 
 namespace torneTec.FlexRayMM.MessageManager
@@ -358,7 +357,7 @@ namespace torneTec.FlexRayMM.MessageManager
 
 			// The time is formatted with a fixed pattern, independent of the culture; the id is
 			// printed as its number in brackets.
-			messageText.AppendFormat("{0:yy.MM.dd - HH:mm:ss} {1,-15:} {2,-40}: {3} ({4:d})",
+			messageText.AppendFormat("{0:yy.MM.dd - HH:mm:ss} {1,-15} {2,-40}: {3} ({4:d})",
 				sendingTime, priority, sourceModulAsString, this.messageText, messageId);
 
 			if (parameters != null && parameters.Length > 0)

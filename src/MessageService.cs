@@ -1,11 +1,9 @@
 using torneTec.Common.MessageResourceHandler;
 using torneTec.FlexRayMM.MessageManager.Properties;
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Resources;
 using System.Text.RegularExpressions;
 
 namespace torneTec.FlexRayMM.MessageManager
